@@ -406,6 +406,21 @@ namespace CaoProv.FenteVia.TR7nw
     }
 
     /// <summary>
+    /// 送信データの要求パラメータ値
+    /// </summary>
+    public enum ReqestParamVal
+    {
+        /// <summary>
+        /// 予約コマンド番号
+        /// </summary>
+        ReserveCommandNo108 = 108,
+        /// <summary>
+        /// 送信データコード
+        /// </summary>
+        SendDataCode66 = 66,
+    }
+
+    /// <summary>
     /// 文字エンコードの地域種別
     /// </summary>
     public enum EncodingType

@@ -2,6 +2,7 @@ namespace CaoProv.FenteVia.TR7nw
 {
     using CaoProv.FenteVia.TR7nw.Models;
     using CaoProv.FenteVia.TR7nw.Models.RecieveData;
+    using CaoProv.FenteVia.TR7nw.Utility;
     using ORiN2.ManagedCaoProvBase;
     using System;
     using System.Collections.Generic;
@@ -372,17 +373,17 @@ namespace CaoProv.FenteVia.TR7nw
 
             switch (commandNum)
             {
-                case (int)RequestCommandNum.SyncCommand:
+                case (int)CommandType.TimeStamp:
                     resModel.DataList = OndotoriParser.BuidTimeStampResponse();
                     break;
-                case (int)RequestCommandNum.CommandCall:
+                case (int)CommandType.Settings:
                     if (savedClientValue.Flg == savedClientValue.FLG_SEND)
                     {
                         resModel.DataList = savedClientValue.CreateResponse();
                         savedClientValue.Flg = (savedClientValue.HasChangeRequest()) ? savedClientValue.Flg : savedClientValue.FLG_DEFAULT;
                     }
                     break;
-                case (int)RequestCommandNum.RecordDataSend:
+                case (int)CommandType.DataSend:
                     object recieveData = OndotoriParser.ParseRecordData(reader);
                     if (recieveData is CurrentDataModel)
                     {
@@ -393,7 +394,7 @@ namespace CaoProv.FenteVia.TR7nw
                         savedClientValue.RecieveRecordData = (RecordDataModel)recieveData;
                     }
                     break;
-                case (int)RequestCommandNum.SettingDataSend:
+                case (int)CommandType.SettingValueSend:
                     var recSetting = new SettingValueDataModel(this.encoding);
                     int startPosition = this.encoding.GetBytes(command).Length + 2;
                     recSetting.CreatePropeties(reader.BaseStream, startPosition);
@@ -401,13 +402,13 @@ namespace CaoProv.FenteVia.TR7nw
                         (recSetting != null) ? recSetting : savedClientValue.RecieveSettingOrgValueData;
 
                     break;
-                case (int)RequestCommandNum.AlertDataSend:
+                case (int)CommandType.AlertSend:
                     AlertDataModel recAlert = OndotoriParser.ParseDataXml<AlertDataModel>(reader);
                     savedClientValue.RecieveAlertData =
                         (recAlert != null) ? recAlert : savedClientValue.RecieveAlertData;
                     break;
                 // 解釈できないコマンドはすべて解釈できない旨を送信する
-                case (int)RequestCommandNum.Unkown:
+                case (int)CommandType.Error:
                 default:
                     resModel.ResponseCode = 0;
                     resModel.DataList = OndotoriParser.BuildErrorResponse();

@@ -1,6 +1,5 @@
 namespace CaoProv.FenteVia.TR7nw.Models.RecieveData
 {
-    using CaoProv.FenteVia.TR7nw.Models.RawData;
     using CaoProv.FenteVia.TR7nw.Models.SendData;
     using System;
     using System.IO;
