@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Net;
 using System.Runtime.InteropServices;
 using ORiN2.ManagedCaoProvBase;
+using CaoProv.FenteVia.TR7nw.Models.RecieveData;
 
 namespace CaoProv.FenteVia.TR7nw
 {
@@ -28,6 +29,14 @@ namespace CaoProv.FenteVia.TR7nw
             _controller = (CaoManagedProvController)parent;
             _address = IPAddress.Parse(bstrName);
             _controller.NoticeClientIP(_address);
+        }
+
+        /// <summary>
+        /// 装置から受信したデータと送信待ちの設定
+        /// </summary>
+        internal DeviceDataModel DeviceData
+        {
+            get { return _controller.GetDeviceDataModel(_address); }
         }
 
         /// <summary>

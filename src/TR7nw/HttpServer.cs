@@ -295,8 +295,8 @@ namespace CaoProv.FenteVia.TR7nw
                 try
                 {
                     HttpListenerRequest request = context.Request;
-                    // 受信用ハンドラなので受信以外は無視
-                    if (request.HttpMethod != "POST")
+                    // 受信用ハンドラなので受信以外と拒否アドレスからの要求は無視
+                    if (request.HttpMethod != "POST" || DenyIPList.Contains(request.RemoteEndPoint.Address))
                     {
                         context.Response.Close();
                         listener.BeginGetContext(new AsyncCallback(this.OnRequested), listener);
