@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.InteropServices;
+using System.Xml;
 using ORiN2.ManagedCaoProvBase;
 
 namespace CaoProv.FenteVia.TR7nw
@@ -186,7 +187,11 @@ namespace CaoProv.FenteVia.TR7nw
                     /// @SET_* は送信待ちの値、@GET_* は装置から受信した値
                     path = (_name.StartsWith("@GET_") ? "RecieveSettingOrgValueData.Recieved" : "") + settingFieldMap[_name.Substring(5)];
                 }
-                return readPath(extension.DeviceData, path);
+                object value = readPath(extension.DeviceData, path);
+                /// object 型の要素は XmlSerializer が XmlNode[] (空の要素は object) で埋めるので、その文字列を返す
+                XmlNode[] nodes = value as XmlNode[];
+                return (nodes != null) ? string.Concat(nodes.Select(node => node.InnerText))
+                    : (value != null && value.GetType() == typeof(object)) ? "" : value;
             }
             set
             {

@@ -57,6 +57,8 @@ namespace CaoProv.FenteVia.TR7nw.Tests
 
                 Assert.Equal("52123456", get("@CURRENT_DATA_SERIAL"));
                 Assert.Equal("Lab", get("@CURRENT_DATA_GROUP_NAME"));
+                Assert.Equal("JST", get("@CURRENT_DATA_TIME_ZONE"));
+                Assert.Equal("4", get("@CURRENT_DATA_REMORT_RSSI"));
                 Assert.Equal(23.5m, get("@CURRENT_DATA_CH1_VALUE"));
                 Assert.Equal("%", get("@CURRENT_DATA_CH2_UNIT"));
 
