@@ -61,11 +61,14 @@ namespace CaoProv.FenteVia.TR7nw
             get
             {
                 List<string> retList = new List<string>();
-                if (ClientIPList != null)
+                lock (lockObj)
                 {
-                    foreach (var ipAddress in ClientIPList)
+                    if (ClientIPList != null)
                     {
-                        retList.Add(ipAddress.ToString());
+                        foreach (var ipAddress in ClientIPList)
+                        {
+                            retList.Add(ipAddress.ToString());
+                        }
                     }
                 }
                 return retList.ToArray();
@@ -76,27 +79,33 @@ namespace CaoProv.FenteVia.TR7nw
         {
             set
             {
-                if (DenyIPList == null)
+                lock (lockObj)
                 {
-                    DenyIPList = new List<IPAddress>();
-                }
+                    if (DenyIPList == null)
+                    {
+                        DenyIPList = new List<IPAddress>();
+                    }
 
-                foreach (string ipStr in value)
-                {
-                    DenyIPList.Add(IPAddress.Parse(ipStr));
+                    foreach (string ipStr in value)
+                    {
+                        DenyIPList.Add(IPAddress.Parse(ipStr));
+                    }
                 }
             }
             get
             {
                 List<string> retList = new List<string>();
-                if (DenyIPList != null)
+                lock (lockObj)
                 {
-                    DenyIPList.ForEach(
-                        delegate(IPAddress IP)
-                        {
-                            retList.Add(IP.ToString());
-                        }
-                    );
+                    if (DenyIPList != null)
+                    {
+                        DenyIPList.ForEach(
+                            delegate(IPAddress IP)
+                            {
+                                retList.Add(IP.ToString());
+                            }
+                        );
+                    }
                 }
                 return retList.ToArray();
             }
@@ -108,23 +117,29 @@ namespace CaoProv.FenteVia.TR7nw
 
         public void AddDenyIPEndPoint(string denyIP)
         {
-            if (DenyIPList == null)
+            lock (lockObj)
             {
-                DenyIPList = new List<IPAddress>();
-            }
+                if (DenyIPList == null)
+                {
+                    DenyIPList = new List<IPAddress>();
+                }
 
-            IPAddress endPoint = IPAddress.Parse(denyIP);
-            if (!DenyIPList.Contains(endPoint))
-            {
-                DenyIPList.Add(endPoint);
+                IPAddress endPoint = IPAddress.Parse(denyIP);
+                if (!DenyIPList.Contains(endPoint))
+                {
+                    DenyIPList.Add(endPoint);
+                }
             }
         }
 
         public void AddDeviceDataDic(IPAddress clientIP)
         {
-            if (!this.DeviceDataDic.ContainsKey(clientIP))
+            lock (lockObj)
             {
-                this.DeviceDataDic.Add(clientIP, new DeviceDataModel(clientIP, this.encoding));
+                if (!this.DeviceDataDic.ContainsKey(clientIP))
+                {
+                    this.DeviceDataDic.Add(clientIP, new DeviceDataModel(clientIP, this.encoding));
+                }
             }
         }
 
@@ -303,13 +318,17 @@ namespace CaoProv.FenteVia.TR7nw
                         return;
                     }
 
-                    this.encoding = request.ContentEncoding;
+                    // 文字コードの指定がある要求のみ設定の文字コードを置き換える
+                    if (request.ContentType != null && request.ContentType.IndexOf("charset=", StringComparison.OrdinalIgnoreCase) >= 0)
+                    {
+                        this.encoding = request.ContentEncoding;
+                    }
                     MultipartFormDataParser parser = new MultipartFormDataParser(request.InputStream);
 
                     // 送信処理開始
                     using (HttpListenerResponse response = context.Response)
                     using (StreamReader reader =
-                        new StreamReader((parser.Files != null) ? parser.Files[0].Data : request.InputStream))
+                        new StreamReader((parser.Files != null && parser.Files.Count > 0) ? parser.Files[0].Data : request.InputStream))
                     using (Stream input = response.OutputStream)
                     {
                         int flg;
@@ -327,6 +346,8 @@ namespace CaoProv.FenteVia.TR7nw
                 }
                 catch (Exception e)
                 {
+                    // 応答前に失敗した要求の接続を閉じる
+                    context.Response.Abort();
                     CaoManagedProvMessage message = new CaoManagedProvMessage(-1, e.Message);
                     this.controller.FireOnMessage(message);
                 }
@@ -342,7 +363,7 @@ namespace CaoProv.FenteVia.TR7nw
 
         private ResponseModel resolveRequest(IPAddress clientIPAddress, StreamReader reader, out int outFlagValue)
         {
-            ResponseModel resModel = null;
+            ResponseModel resModel = new ResponseModel(encoding);
             DeviceDataModel savedClientValue = new DeviceDataModel(clientIPAddress, this.encoding);
             if (DeviceDataDic.ContainsKey(clientIPAddress))
             {

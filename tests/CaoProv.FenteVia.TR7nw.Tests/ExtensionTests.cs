@@ -25,6 +25,7 @@ namespace CaoProv.FenteVia.TR7nw.Tests
             block[0x40] = 0x05;
             BitConverter.GetBytes((ushort)1300).CopyTo(block, 0x42);
             Encoding.ASCII.GetBytes("Room").CopyTo(block, 0xC0);
+            Encoding.GetEncoding("shift_jis").GetBytes("温室").CopyTo(block, 0xD0);
             new byte[] { 0, 0x1b, 0x2c, 3, 4, 5 }.CopyTo(block, 0x134);
             BitConverter.GetBytes((short)540).CopyTo(block, 0x160);
             block[0x162] = 1;
@@ -42,6 +43,8 @@ namespace CaoProv.FenteVia.TR7nw.Tests
                 Assert.Null(get("@WARNING_CREATED_TIME"));
 
                 logger.Post("T=4,S=52123456", SettingValues());
+                // a truncated block is refused and leaves the uploaded settings as they were
+                Assert.Empty(logger.Post("T=4,S=52123456", SettingValues().Take(0x100).ToArray()));
                 logger.PostText("T=3,S=52123456", ProviderTests.CurrentXml);
                 logger.PostText("T=5,S=52123456", AlertXml);
 
@@ -54,6 +57,7 @@ namespace CaoProv.FenteVia.TR7nw.Tests
                 Assert.Equal(false, get("@GET_CH1_HIGHT_ENABLE"));
                 Assert.Equal(30f, get("@GET_CH1_UPPER_LIMIT_VALUE"));
                 Assert.StartsWith("Room", (string)get("@GET_DEVICE_NAME"));
+                Assert.StartsWith("温室", (string)get("@GET_GROUP_NAME"));
 
                 Assert.Equal("52123456", get("@CURRENT_DATA_SERIAL"));
                 Assert.Equal("Lab", get("@CURRENT_DATA_GROUP_NAME"));

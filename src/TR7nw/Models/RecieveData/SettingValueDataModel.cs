@@ -107,9 +107,9 @@ namespace CaoProv.FenteVia.TR7nw.Models.RecieveData
                 remaining -= recieved;
             } while (remaining > 0);
 
-            if (values == null || values.Length < 0x257)
+            if (values == null || hoge < mustRecieveBytes)
             {
-                return;
+                throw new EndOfStreamException();
             }
 
             this.RecievedRecordStart.RecordSpan = BitConverter.ToUInt16(values, this.RECORD_SPAN_INDEX);
