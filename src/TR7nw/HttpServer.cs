@@ -389,7 +389,6 @@ namespace CaoProv.FenteVia.TR7nw
             var commandNum = Convert.ToInt32(commandCode);
 
             // 基本は送信
-            resModel = new ResponseModel(encoding);
             resModel.ResponseCode = commandNum;
 
             switch (commandNum)
